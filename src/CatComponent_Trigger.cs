@@ -96,7 +96,7 @@ public class CatComponent_Trigger : CatComponent
                 // it.
                 if (catRigidbody.velocity.magnitude == 0)
                 {
-                    state = CatComponentState.FALLING;
+                    state = CatComponentState.TRIGGER;
                     catCollider.isTrigger = true;
                     catRigidbody.isKinematic = true;
                 }

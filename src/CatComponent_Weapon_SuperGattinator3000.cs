@@ -31,9 +31,8 @@ public class CatComponent_Weapon_SuperGattinator3000 : CatComponent_Weapon
         // With no hit the beam ends at range along the aim direction.
         Vector3 destination = origin + myCat.lerpedAimVector.normalized * range;
 
-        // The second argument is a direction, so the ray length is unlimited; range only caps the
-        // beam drawn when nothing is hit.
-        bool raycast = Physics.Raycast(origin,myCat.lerpedAimVector.normalized * range, out _hitInfo); ;
+        // The ray reaches no further than range, as the beam drawn when nothing is hit.
+        bool raycast = Physics.Raycast(origin,myCat.lerpedAimVector.normalized, out _hitInfo, range); ;
 
         if (raycast == true)
         {

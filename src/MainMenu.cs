@@ -55,8 +55,8 @@ public class MainMenu : MonoBehaviour
         catPos = cat.transform.position;
         creditsStartPos = creditsPanel.transform.position;
 
-        // Appends to whatever text the label already holds, one name per line; the list is never
-        // shuffled before this.
+        // Appends to whatever text the label already holds, one name per line, in shuffled order.
+        Shuffle(credits);
         foreach(string s in credits)
         {
             creditsText.text += s + "\n";

@@ -21,8 +21,8 @@ public class SlideshowBehaviour : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Integer division: an interval of 5 gives a fade of 2 seconds, not 2.5.
-        FadeSeconds = SlideIntervalSeconds > 0 ? (SlideIntervalSeconds / 2) : 0;
+        // Half the interval each way: an interval of 5 gives a fade of 2.5 seconds.
+        FadeSeconds = SlideIntervalSeconds > 0 ? (SlideIntervalSeconds / 2f) : 0;
         audioSrc = GetComponent<AudioSource>();
 
         // With no slides at start nothing is shown, and the first Update loads NextScene.
