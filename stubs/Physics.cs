@@ -52,7 +52,7 @@ public struct RaycastHit {
 }
 
 public static class Physics {
-    public static Vector3 gravity = new(0, -9.81f, 0);
+    static readonly Vector3 gravity = new(0, -9.81f, 0);
     static HashSet<(Collider, Collider, bool)> contacts = new();
 
     static bool Moves(Rigidbody body) => body && !body.isKinematic;
