@@ -117,11 +117,12 @@ public static class Physics {
         for (float t = 0, i = 0; i < 100 && t <= maxDistance && cs.Length > 0; i++) {
             var p = origin + direction.normalized * t;
             var c = cs.MinBy(k => k.Distance(p));
-            if (c.Distance(p) < 1e-3f) {
+            float d = c.Distance(p);
+            if (d < 1e-3f) {
                 hit = new RaycastHit { point = p, collider = c };
                 return true;
             }
-            t += c.Distance(p);
+            t += d;
         }
         return false;
     }
