@@ -45,7 +45,7 @@ public class CatComponent_Weapon : CatComponent
         linkedSprite.enabled = true;
     }
 
-    private void OnDisable()
+    protected virtual void OnDisable()
     {
         linkedSprite.enabled = false;
     }

@@ -77,4 +77,11 @@ public class CatComponent_Weapon_SuperGattinator3000 : CatComponent_Weapon
         lineRenderer.enabled = false;
         endParticles.gameObject.SetActive(false);
     }
+
+    // A weapon dropped while firing misses the fire-up hook, so it stops firing here.
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        OnFireButtonUp();
+    }
 }

@@ -99,6 +99,8 @@ public class MainMenu : MonoBehaviour
         {
             // Reactivate before jumping back, since opening left the cat inactive.
             cat.SetActive(true);
+            // Kills a running open jump, so its end does not hide the cat again.
+            cat.transform.DOKill();
             cat.transform.DOJump(catPos, 1f, 1, 0.5f, false);
             mainPanel.GetComponent<Image>().DOColor(Color.white, 1f);
             // Panel is deactivated only after the slide-out finishes, so the activeSelf guard
@@ -127,6 +129,7 @@ public class MainMenu : MonoBehaviour
         if (optionPanel.activeSelf)
         {
             cat.SetActive(true);
+            cat.transform.DOKill();
             cat.transform.DOJump(catPos, 1f, 1, 0.5f, false);
             mainPanel.GetComponent<Image>().DOColor(Color.white, 1f);
             optionPanel.GetComponent<RectTransform>().DOPivotX(0.5f, 1.5f).OnComplete(() => optionPanel.SetActive(false));

@@ -13,8 +13,8 @@ namespace DG.Tweening {
 public enum Ease { Linear, OutBounce }
 
 public class Tween {
-    static readonly List<Tween> running = new();
-    readonly UnityEngine.Object target;
+    internal static readonly List<Tween> running = new();
+    internal readonly UnityEngine.Object target;
     readonly float duration;
     readonly Action<float> apply;
     float elapsed;
@@ -70,6 +70,8 @@ public static class ShortcutExtensions {
     public static void Kill(this Tween t) {
         if (t != null) t.killed = true;
     }
+
+    public static void DOKill(this Transform t) => Tween.running.ForEach(w => w.killed |= w.target == t);
 
     public static Tween DOScale(this Transform t, Vector3 end, float duration) {
         var start = t.localScale;

@@ -46,6 +46,14 @@ public class WeaponTests : Game {
         Assert.Equal(1, Count("sound: beam"));
         Run("release 0 RightFire", "wait 0.1");
         Assert.False(beam.lineRenderer.enabled || beam.endParticles.gameObject.activeSelf);
+        Run("press 0 RightFire", "wait 0.1");
+        Cat(0).OnHitSuffered(1);
+        var hp = Cat(1).hp;
+        Run("release 0 RightFire", "wait 0.1");
+        Cat(0).AddComponent(CatComponentType.SUPER_CATTIGATOR);
+        Run("wait 1");
+        Assert.False(beam.lineRenderer.enabled);
+        Assert.Equal(hp, Cat(1).hp);
     }
 
     [Fact]
