@@ -7,13 +7,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the example afresh for each test and types its commands, as a user would.
+// Starts the example afresh for each test, with a fixed random seed, and types its commands, as a
+// user would.
 public abstract class Game {
     readonly StringWriter output = new();
 
     protected Game() {
         Console.SetOut(output);
         ReInput.players = new();
+        UnityEngine.Random.InitState(1);
         Program.Start();
     }
 
