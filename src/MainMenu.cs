@@ -88,7 +88,7 @@ public class MainMenu : MonoBehaviour
             // Moving the pivot from 0.5 to 1.5 slides the panel by one full width of its own rect.
             creditsPanel.GetComponent<RectTransform>().DOPivotX(1.5f, 1.5f).SetEase(Ease.OutBounce);
             // Focus moves into the panel so controller navigation can reach the exit button.
-            EventSystem.current.GetComponent<EventSystem>().SetSelectedGameObject(exitCreditsButton);
+            EventSystem.current.SetSelectedGameObject(exitCreditsButton);
         }
 
     }
@@ -106,7 +106,7 @@ public class MainMenu : MonoBehaviour
             // Panel is deactivated only after the slide-out finishes, so the activeSelf guard
             // stays true until then and a second close call replays the tween.
             creditsPanel.GetComponent<RectTransform>().DOPivotX(0.5f, 1.5f).OnComplete(() => creditsPanel.SetActive(false));
-            EventSystem.current.GetComponent<EventSystem>().SetSelectedGameObject(playButton);
+            EventSystem.current.SetSelectedGameObject(playButton);
         }
 
 
@@ -120,7 +120,7 @@ public class MainMenu : MonoBehaviour
             mainPanel.GetComponent<Image>().DOColor(new Color(1f, 1f, 1f, 0.6f), 1f);
             optionPanel.SetActive(true);
             optionPanel.GetComponent<RectTransform>().DOPivotX(1.5f, 1.5f).SetEase(Ease.OutBounce);
-            EventSystem.current.GetComponent<EventSystem>().SetSelectedGameObject(exitOptionButton);
+            EventSystem.current.SetSelectedGameObject(exitOptionButton);
         }
     }
 
@@ -133,7 +133,7 @@ public class MainMenu : MonoBehaviour
             cat.transform.DOJump(catPos, 1f, 1, 0.5f, false);
             mainPanel.GetComponent<Image>().DOColor(Color.white, 1f);
             optionPanel.GetComponent<RectTransform>().DOPivotX(0.5f, 1.5f).OnComplete(() => optionPanel.SetActive(false));
-            EventSystem.current.GetComponent<EventSystem>().SetSelectedGameObject(playButton);
+            EventSystem.current.SetSelectedGameObject(playButton);
         }
     }
     #endregion
