@@ -32,9 +32,7 @@ public class CatComponent_Weapon_SuperGattinator3000 : CatComponent_Weapon
         Vector3 destination = origin + myCat.lerpedAimVector.normalized * range;
 
         // The ray reaches no further than range, as the beam drawn when nothing is hit.
-        bool raycast = Physics.Raycast(origin,myCat.lerpedAimVector.normalized, out _hitInfo, range); ;
-
-        if (raycast == true)
+        if (Physics.Raycast(origin, myCat.lerpedAimVector.normalized, out _hitInfo, range))
         {
             destination = _hitInfo.point;
 
