@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class CatController : MonoBehaviour {
     public int catPlayerId = 0;
-    Rewired.Player catPlayer;
+    Player catPlayer;
 
     public Color catPlayerColor;
 
