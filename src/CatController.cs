@@ -225,8 +225,6 @@ public class CatController : MonoBehaviour {
     }
 
     public void AddComponent(CatComponentType cType) {
-        List<CatComponent> candidateComponents = new List<CatComponent>();
-
         foreach(CatComponent c in rightWeapons) {
             if(c.catComponentType == cType && !c.isActiveAndEnabled) {
                 c.gameObject.SetActive(true);
