@@ -68,7 +68,7 @@ public class SlideshowBehaviour : MonoBehaviour
             slideTimeCountdown = SlideIntervalSeconds;
             ImageContainer.sprite = Slides[0];
             Slides.RemoveAt(0);
-            StartCoroutine(FadeOut());
+            StartCoroutine(FadeIn());
 
             // The last slide replaces the intro audio with the roar.
             if(Slides.Count == 0)
@@ -83,7 +83,7 @@ public class SlideshowBehaviour : MonoBehaviour
         }
     }
 
-    IEnumerator FadeOut()
+    IEnumerator FadeIn()
     {
         // Alpha rises from 0 to FadeSeconds, so it reaches full opacity after 1 second whenever
         // FadeSeconds is at least 1.
@@ -92,10 +92,10 @@ public class SlideshowBehaviour : MonoBehaviour
             ImageContainer.color = new Color(1, 1, 1, i);
             yield return null;
         }
-        StartCoroutine(FadeIn());
+        StartCoroutine(FadeOut());
     }
 
-    IEnumerator FadeIn()
+    IEnumerator FadeOut()
     {
         for (float i = FadeSeconds; i >= 0f; i -= Time.deltaTime)
         {
