@@ -15,7 +15,7 @@ public class CatComponent : MonoBehaviour
         myCat = _cat;
     }
 
-    public virtual void Detach(Vector3 vector3)
+    public virtual void Detach(Vector3 impulse)
     {
 
     }

@@ -66,7 +66,7 @@ public class CatComponent_Trigger : CatComponent
         Destroy(gameObject);
     }
 
-    public override void Detach(Vector3 vector3)
+    public override void Detach(Vector3 impulse)
     {
         transform.parent = null;
 
@@ -74,7 +74,7 @@ public class CatComponent_Trigger : CatComponent
         catCollider.isTrigger = false;
 
         catRigidbody.isKinematic = false;
-        catRigidbody.AddForce(vector3, ForceMode.Impulse);
+        catRigidbody.AddForce(impulse, ForceMode.Impulse);
         GetComponent<AudioSource>().Play();
 
         state = CatComponentState.FALLING;
