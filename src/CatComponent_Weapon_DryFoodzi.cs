@@ -22,10 +22,10 @@ public class CatComponent_Weapon_DryFoodzi : CatComponent_Weapon
         // if one is still running.
         for (int i = 0; i < 10; i++)
         {
-            CatBullet go = Instantiate(catBullet, transform.position, Quaternion.identity);
-            go.weapon = this;
+            CatBullet bullet = Instantiate(catBullet, transform.position, Quaternion.identity);
+            bullet.weapon = this;
             // Aim is read for every shot, so the burst follows the cat's aim as it moves.
-            go.OnFireStart(myCat.lerpedAimVector);
+            bullet.OnFireStart(myCat.lerpedAimVector);
             AudioSource.PlayClipAtPoint(audioSource.clip, transform.position);
             yield return new WaitForSeconds(0.04f);
         }

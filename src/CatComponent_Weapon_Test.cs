@@ -9,10 +9,10 @@ public class CatComponent_Weapon_Test : CatComponent_Weapon
 
     public override void OnFireButtonDown()
     {
-        CatBullet go = Instantiate(catBullet, transform.position, Quaternion.identity);
+        CatBullet bullet = Instantiate(catBullet, transform.position, Quaternion.identity);
         // Re-setting the position repeats what Instantiate already did; no owner weapon is
         // assigned on this path.
-        go.transform.position = transform.position;
-        go.OnFireStart(myCat.lerpedAimVector);
+        bullet.transform.position = transform.position;
+        bullet.OnFireStart(myCat.lerpedAimVector);
     }
 }
